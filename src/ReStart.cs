@@ -112,8 +112,8 @@ public class ReStart : MonoBehaviour {
                 c1.text = "1";
                 c2.text = "1";
             }
-            // Stays true every frame after 3 seconds, so LoadLevel may be requested more than once
-            // before the scene changes.
+            // For restart it stays true every frame after 3 seconds, so LoadLevel may be requested
+            // more than once before the scene changes; share opens once and the countdown starts over.
             if (countTimer >= 3)
             {
                 if (action == 1)
@@ -122,6 +122,8 @@ public class ReStart : MonoBehaviour {
                 }
                 if (action == 2)
                 {
+                    share.ShareTest();
+                    countTimer = 0;
                 }
             }
         }
