@@ -108,7 +108,7 @@ public static class Scenes
     }
 
     /// <summary>The point at that yaw and distance from where the camera stops.</summary>
-    public static Vector3 Ahead(float yaw, float distance)
+    static Vector3 Ahead(float yaw, float distance)
     {
         return (System.Numerics.Vector3)gazePoint + (System.Numerics.Vector3)(Quaternion.Euler(0, yaw, 0) * new Vector3(0, 0, distance));
     }

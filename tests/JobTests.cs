@@ -72,11 +72,10 @@ public class JobTests
         Engine.Frame(Step);
     }
 
-    void EndScreen(int money = 0)
+    void EndScreen()
     {
         Title();
         Look(Scenes.StartYaw, 3.1f);
-        Player.money = money;
         Assert.True(Until(() => Find<ReStart>("camera").enabled));
     }
 

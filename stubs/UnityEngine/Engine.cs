@@ -48,7 +48,7 @@ namespace UnityEngine
                 if (b.enabled && b.gameObject.activeInHierarchy) Send(b, "Update");
             foreach (Animator a in Live<Animator>().Where(a => a.enabled)) a.time += deltaTime;
 
-            Collider[] colliders = Live<Collider>().ToArray();
+            Collider[] colliders = Live<Collider>();
             HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
             for (int i = 0; i < colliders.Length; i++)
                 for (int j = i + 1; j < colliders.Length; j++)
@@ -103,7 +103,7 @@ namespace UnityEngine
                 }
         }
 
-        internal static IEnumerable<T> Live<T>() where T : Component
+        internal static T[] Live<T>() where T : Component
         {
             return objects.Where(o => o.live && o.activeInHierarchy).SelectMany(o => o.components.OfType<T>()).ToArray();
         }
@@ -116,7 +116,7 @@ namespace UnityEngine
         /// <summary>Calls the method of that name that the script declares, if any, as Unity's messages do.</summary>
         internal static void Send(Component c, string message, params object[] args)
         {
-            if (c.gameObject.live) Method(c, message)?.Invoke(c, args.Length == 0 ? null : args);
+            if (c.gameObject.live) Method(c, message)?.Invoke(c, args);
         }
     }
 

@@ -31,7 +31,7 @@ namespace UnityEngine
         /// <summary>The components of that type on the active objects of the running scene.</summary>
         public static T[] FindObjectsOfType<T>() where T : Component
         {
-            return Engine.Live<T>().ToArray();
+            return Engine.Live<T>();
         }
 
         public static void DontDestroyOnLoad(Object obj)
