@@ -173,8 +173,8 @@ public class Player : MonoBehaviour
             timeCount += Time.deltaTime;
 
             // Truncates toward zero, so with gameTime 90 the display reads 89 after 0.5 s and
-            // reaches 0 once 90 s have passed; time can go negative while the ending plays.
-            int time = (int)(gameTime - timeCount);
+            // reaches 0 once 90 s have passed, where it stays while the ending plays.
+            int time = System.Math.Max(0, (int)(gameTime - timeCount));
 
             if (time <= 0) 
             {

@@ -58,14 +58,15 @@ public class ReStart : MonoBehaviour {
         Ray ray = cam.ScreenPointToRay(new Vector3(cam.pixelWidth / 2, cam.pixelHeight / 2, 0));
         RaycastHit hit;
 
-        // A ray that hits nothing leaves the countdown running; only hitting another object resets
-        // it.
+        // A ray that hits nothing leaves the countdown running; hitting another object or the other
+        // target resets it.
         if (Physics.Raycast(ray, out hit, 1000))
         {
             Debug.DrawLine(ray.origin, hit.point);
 
             if (hit.transform.gameObject.tag == "restart")
             {
+                if (action != 1) countTimer = 0;
                 action = 1;
                 focusFlag = true;
                 count = true;
@@ -74,6 +75,7 @@ public class ReStart : MonoBehaviour {
             }
             else if (hit.transform.gameObject.tag == "shai")
             {
+                if (action != 2) countTimer = 0;
                 action = 2;
                 focusFlag = true;
                 count = true;

@@ -226,6 +226,10 @@ public class JobTests
         Assert.False(Player.ds1.gameObject.activeSelf);
         foreach (string count in new[] { "3", "2", "1" })
             Assert.True(Until(() => Player.ds1.gameObject.activeSelf && Player.ds1.text == count));
+
+        Assert.True(Until(() => Player.ends[0].activeSelf));
+        Frames(2);
+        Assert.Equal("时间：0:00", Player.time1.text);
     }
 
     [Theory]
@@ -272,6 +276,10 @@ public class JobTests
 
         Look(Scenes.RestartYaw, 2.5f);
         Assert.Same(camera, GameObject.Find("camera"));
+
+        Look(Scenes.ShaiYaw, 0.5f);
+        Assert.Equal("3", Find<ReStart>("camera").c1.text);
+        Assert.DoesNotContain("share menu", log.ToString());
     }
 
     [Fact]
