@@ -12,15 +12,15 @@ using Object = UnityEngine.Object;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// The jobs of ../shared/DESIGN.md, played on example/'s scenes as a user would.
+/// The game played on example/'s scenes as a user would, one short test per feature.
 /// </summary>
-public class JobTests
+public class GameTests
 {
     const float Step = 0.1f;
     readonly StringWriter log = new StringWriter();
     float yaw;
 
-    public JobTests()
+    public GameTests()
     {
         Engine.Reset();
         Scenes.Register();
