@@ -110,7 +110,7 @@ public static class Scenes
     /// <summary>The point at that yaw and distance from where the camera stops.</summary>
     static Vector3 Ahead(float yaw, float distance)
     {
-        return (System.Numerics.Vector3)gazePoint + (System.Numerics.Vector3)(Quaternion.Euler(0, yaw, 0) * new Vector3(0, 0, distance));
+        return (System.Numerics.Vector3)gazePoint + Quaternion.Euler(0, yaw, 0) * new Vector3(0, 0, distance);
     }
 
     static Collider Target(string name, string tag, Vector3 position, float radius)

@@ -77,7 +77,7 @@ namespace UnityEngine
                 float distance = -along - MathF.Sqrt(reach);
                 if (distance < 0 || distance > nearest) continue;
                 nearest = distance;
-                hit.point = (N.Vector3)ray.origin + (N.Vector3)ray.direction * distance;
+                hit.point = ray.origin + (N.Vector3)ray.direction * distance;
                 hit.transform = c.transform;
             }
             return hit.transform != null;
